@@ -1,7 +1,6 @@
 using CyneRex.AI.McpHosting;
 
-// Plays the bridge's part. Usage:
-//   [--host-provisioned-token] <legacy section> <new section> [Key=Value ...]
+// Plays the bridge's part: the host-provisioned token, then a renamed section folded in.
 List<string> rest = new List<string>(args);
 if (rest.RemoveAll(arg => arg == InheritedTokenReader.HostProvisionedTokenFlag) > 0) {
     string? token = InheritedTokenReader.ReadFrom(Console.In);
