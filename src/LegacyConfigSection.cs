@@ -38,9 +38,8 @@ public static class LegacyConfigSection {
             // The suffix keeps the legacy key's casing. For example, "Old:Port"="80" with
             // "New:Port" absent yields {"New:Port": "80"}.
             string forwardedKey = section + ":" + leaf.Key.Substring(prefix.Length);
-            string? newSetting;
             // A new key present but empty counts as unset, so the legacy value still fills it.
-            if (!flat.TryGetValue(forwardedKey, out newSetting)
+            if (!flat.TryGetValue(forwardedKey, out string? newSetting)
                     || string.IsNullOrEmpty(newSetting)) {
                 overrides[forwardedKey] = leaf.Value;
             }
